@@ -66,8 +66,9 @@ namespace GalreMex
         public string LastKnownDirectory()
         {
             if (fPath == string.Empty) return string.Empty;
-            // Cuts at the last backslash, so C:\a\b.txt gives C:\a.
-            return fPath.Substring(0, fPath.LastIndexOf('\\'));
+            // Cuts at the last backslash or slash, whichever comes last, so C:\a\b.txt gives C:\a
+            // and /home/user/a.txt gives /home/user.
+            return fPath.Substring(0, fPath.LastIndexOfAny(new[] { '\\', '/' }));
         }
 
         public void Dispose()
