@@ -58,6 +58,7 @@ namespace GalreMex
                 {
                     fPath = sFD.FileName;
                 }
+                else return string.Empty;
                 sFD.Dispose();
             }
             return fPath;

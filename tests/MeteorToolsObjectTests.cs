@@ -61,9 +61,6 @@ public class MeteorToolsObjectTests
         {
             Answer("b.txt");
             Assert.Equal(Path.Combine(dir, "b.txt"), tools.GetFileNameWithPathToSave(dir, Filters));
-        }
-        using (MeteorToolsObject tools = new MeteorToolsObject())
-        {
             Answer(null);
             Assert.Equal("", tools.GetFileNameWithPathToSave(dir, Filters));
         }
