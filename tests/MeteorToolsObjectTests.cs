@@ -22,7 +22,7 @@ public class MeteorToolsObjectTests
             shownItems = string.Join(";", boxes.SelectMany(b => b.Items.Cast<object>()));
             if (name == null) { form.Close(); return; }
             boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = name;
-            ((Button)form.AcceptButton).PerformClick();
+            form.AcceptButton.PerformClick();
         };
         timer.Start();
         return timer;
